@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class setMass : MonoBehaviour
+{
+	public Transform centerOfMass;
+
+	public virtual void Start()
+	{
+		GetComponent<Rigidbody>().centerOfMass = centerOfMass.localPosition;
+	}
+}
