@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class GameVars
+{
+	public static bool isLoggedIn;
+
+	public static bool trailerAttached;
+
+	public static int timesFailed;
+}
