@@ -42,43 +42,34 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		internal Vector3(Numerics.Vector3 v) : this(v.X, v.Y, v.Z)
-		{
-		}
-
-		internal Numerics.Vector3 numerics
-		{
-			get { return new Numerics.Vector3(x, y, z); }
-		}
-
 		public float magnitude
 		{
-			get { return numerics.Length(); }
+			get { return MathF.Sqrt(Dot(this, this)); }
 		}
 
 		public static float Dot(Vector3 a, Vector3 b)
 		{
-			return Numerics.Vector3.Dot(a.numerics, b.numerics);
+			return a.x * b.x + a.y * b.y + a.z * b.z;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
 		{
-			return new Vector3(a.numerics + b.numerics);
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		}
 
 		public static Vector3 operator *(Vector3 a, float d)
 		{
-			return new Vector3(a.numerics * d);
+			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
 
 		public static Vector3 operator /(Vector3 a, float d)
 		{
-			return new Vector3(a.numerics / d);
+			return new Vector3(a.x / d, a.y / d, a.z / d);
 		}
 
 		public static bool operator ==(Vector3 a, Vector3 b)
 		{
-			return a.numerics == b.numerics;
+			return a.x == b.x && a.y == b.y && a.z == b.z;
 		}
 
 		public static bool operator !=(Vector3 a, Vector3 b)
@@ -93,7 +84,7 @@ namespace UnityEngine
 
 		public override int GetHashCode()
 		{
-			return numerics.GetHashCode();
+			return HashCode.Combine(x, y, z);
 		}
 
 		public override string ToString()
@@ -136,7 +127,8 @@ namespace UnityEngine
 
 		public static Vector3 operator *(Quaternion rotation, Vector3 point)
 		{
-			return new Vector3(Numerics.Vector3.Transform(point.numerics, rotation.value));
+			Numerics.Vector3 rotated = Numerics.Vector3.Transform(new Numerics.Vector3(point.x, point.y, point.z), rotation.value);
+			return new Vector3(rotated.X, rotated.Y, rotated.Z);
 		}
 	}
 
