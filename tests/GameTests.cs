@@ -67,6 +67,7 @@ public class GameTests
 		string output = Run(Load + "frames 80\n" + Park + "prefs level2\nprefs level1_time\nshow timeText Text text\nshow hud Animation played\nframes 60\nshow - Time timeScale");
 		Assert.EndsWith("Social.ReportScore 1 YOUR_LEADERBOARD_ID_LEVEL1\nSocial.ReportProgress YOUR_ACHIEVEMENT_ID_LEVEL1 100\nprefs level2 = 1\nprefs level1_time = 1\ntimeText Text text = Best Time: 1 sec\nhud Animation played = doneUpAnimation\nAdMobAndroid.displayInterstitial\n- Time timeScale = 0\n", output);
 		Assert.EndsWith("prefs level2 = 0\n", Run(Park + "prefs level2"));
+		Assert.EndsWith("prefs level2 = 0\n", Run(Load + "frames 80\n" + Park.Substring(34) + "exit parkingSpace ParkingTrigger\nenter parkingSpace ParkingTrigger\nprefs level2"));
 		output = Run(Load + "frames 170\n" + Park + "restartBtn\n" + Load + "frames 80\n" + Park + "restartBtn\n" + Load + "frames 170\n" + Park);
 		Assert.Matches(@"Score 3 [\s\S]*Score 1 [\s\S]*Score 1 ", output);
 	}
