@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.EventSystems;
-using Boo.Lang.Runtime;
 
 [AddComponentMenu("Camera-Control/Mouse Orbit")]
 [Serializable]
@@ -99,6 +98,6 @@ public class cabCam : MonoBehaviour
 
 	public virtual bool guiHit()
 	{
-		return (!(RuntimeServices.EqualityOperator(mobileTouch, null)) && (EventSystem.current.IsPointerOverGameObject(mobileTouch.fingerId) || steeringWheel.checkTouch(mobileTouch.position)));
+		return EventSystem.current.IsPointerOverGameObject(mobileTouch.fingerId) || steeringWheel.checkTouch(mobileTouch.position);
 	}
 }

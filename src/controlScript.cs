@@ -4,7 +4,6 @@ using System.IO;
 using UnityEngine;
 using Prime31;
 using UnityEngine.Advertisements;
-using Boo.Lang.Runtime;
 using System.Xml;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
@@ -192,18 +191,18 @@ public class controlScript : MonoBehaviour
 			}
 			PlayerPrefs.SetInt(parkingScript.nextLevelName, 1);
 			float time = Time.timeSinceLevelLoad;
-			if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time"), 0) == 0)
+			if (PlayerPrefs.GetInt(Application.loadedLevelName + "_time", 0) == 0)
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time"), (int)time);
+				PlayerPrefs.SetInt(Application.loadedLevelName + "_time", (int)time);
 			}
-			if (!(PlayerPrefs.GetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time"), 0) <= time))
+			if (!(PlayerPrefs.GetInt(Application.loadedLevelName + "_time", 0) <= time))
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time"), (int)time);
+				PlayerPrefs.SetInt(Application.loadedLevelName + "_time", (int)time);
 			}
-			timeText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Best Time: ", PlayerPrefs.GetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time"))), " sec");
+			timeText.text = "Best Time: " + PlayerPrefs.GetInt(Application.loadedLevelName + "_time") + " sec";
 			if (GameVars.isLoggedIn)
 			{
-				Social.ReportScore(PlayerPrefs.GetInt(RuntimeServices.op_Addition(Application.loadedLevelName, "_time")), leaderBoardID, OnSubmitScore);
+				Social.ReportScore(PlayerPrefs.GetInt(Application.loadedLevelName + "_time"), leaderBoardID, OnSubmitScore);
 				if (Application.loadedLevelName == "level1")
 				{
 					Social.ReportProgress("YOUR_ACHIEVEMENT_ID_LEVEL1", 100.0, OnSubmitAchievement);
