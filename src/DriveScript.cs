@@ -97,8 +97,8 @@ public class DriveScript : MonoBehaviour
 		}
 		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm) / 2f * GearRatio[CurrentGear];
 		ShiftGears();
-		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)gasInput;
-		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)gasInput;
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * gasInput;
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * gasInput;
 		FrontLeftWheel.steerAngle = 35f * steeringInput.normalizedTurn;
 		FrontRightWheel.steerAngle = 35f * steeringInput.normalizedTurn;
 		if (GameVars.trailerAttached)
@@ -112,29 +112,25 @@ public class DriveScript : MonoBehaviour
 	{
 		if (!(EngineRPM < MaxEngineRPM))
 		{
-			int currentGear = CurrentGear;
 			for (int i = 0; i < GearRatio.Length; i++)
 			{
 				if (!(FrontLeftWheel.rpm * GearRatio[i] >= MaxEngineRPM))
 				{
-					currentGear = i;
+					CurrentGear = i;
 					break;
 				}
 			}
-			CurrentGear = currentGear;
 		}
 		if (!(EngineRPM > MinEngineRPM))
 		{
-			int currentGear2 = CurrentGear;
 			for (int num = GearRatio.Length - 1; num >= 0; num--)
 			{
 				if (!(FrontLeftWheel.rpm * GearRatio[num] <= MinEngineRPM))
 				{
-					currentGear2 = num;
+					CurrentGear = num;
 					break;
 				}
 			}
-			CurrentGear = currentGear2;
 		}
 	}
 }

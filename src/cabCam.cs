@@ -58,11 +58,10 @@ public class cabCam : MonoBehaviour
 		Touch[] array = Input.touches;
 		for (int i = 0; i < array.Length; i++)
 		{
-			Touch touch;
-			mobileTouch = touch = array[i];
-			if (touch.phase == TouchPhase.Moved)
+			mobileTouch = array[i];
+			if (mobileTouch.phase == TouchPhase.Moved)
 			{
-				if (!guiHit() && (double)Time.timeScale == 1.0)
+				if (!guiHit() && Time.timeScale == 1f)
 				{
 					Vector2 vector3 = FixedTouchDelta(array[i]);
 					x += xsign * vector3.x * xSpeed * 0.02f;
@@ -89,7 +88,7 @@ public class cabCam : MonoBehaviour
 	public virtual Vector2 FixedTouchDelta(Touch aTouch)
 	{
 		float num = Time.deltaTime / aTouch.deltaTime;
-		if ((double)num == 0.0 || float.IsNaN(num) || float.IsInfinity(num))
+		if (num == 0f || float.IsNaN(num) || float.IsInfinity(num))
 		{
 			num = 1f;
 		}

@@ -184,8 +184,7 @@ public class controlScript : MonoBehaviour
 			hudHolder.animation.Play("doneUpAnimation");
 			StartCoroutine(waitTime(hudHolder.animation.clip.length, false, true));
 			AudioListener.pause = true;
-			GameObject[] array = controlBtns;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject gameObject in controlBtns)
 			{
 				gameObject.GetComponent<Button>().interactable = false;
 			}
@@ -242,8 +241,7 @@ public class controlScript : MonoBehaviour
 			hudHolder.animation.Play("failedUpAnimation");
 			StartCoroutine(waitTime(hudHolder.animation.clip.length, true, false));
 			AudioListener.pause = true;
-			GameObject[] array = controlBtns;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject gameObject in controlBtns)
 			{
 				gameObject.GetComponent<Button>().interactable = false;
 			}
@@ -276,7 +274,7 @@ public class controlScript : MonoBehaviour
 		}
 		isPause = true;
 		yield return new WaitForSeconds(time);
-		if ((double)Time.timeScale == 0.0)
+		if (Time.timeScale == 0f)
 		{
 			Time.timeScale = 1f;
 		}

@@ -38,9 +38,8 @@ public class loadTrailer : MonoBehaviour
 		vehicle.FrontLeftWheel.brakeTorque = 1000f;
 		if (loadLogsReady)
 		{
-			float a = logsTemp.transform.localPosition.y - 2f * Time.deltaTime;
 			Vector3 localPosition = logsTemp.transform.localPosition;
-			localPosition.y = a;
+			localPosition.y -= 2f * Time.deltaTime;
 			logsTemp.transform.localPosition = localPosition;
 		}
 		if (!(logsTemp.transform.localPosition.y > 0f) && completedTask)
@@ -54,7 +53,7 @@ public class loadTrailer : MonoBehaviour
 			logs.SetActive(true);
 			loadNow = false;
 			isTrailerLoaded = true;
-			UnityEngine.Object.Destroy((loadTrailer)gameObject.GetComponent(typeof(loadTrailer)));
+			UnityEngine.Object.Destroy(gameObject.GetComponent<loadTrailer>());
 		}
 	}
 

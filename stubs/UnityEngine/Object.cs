@@ -52,11 +52,6 @@ namespace UnityEngine
 		{
 			return gameObject.GetComponent<T>();
 		}
-
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
 	}
 
 	public class Behaviour : Component
@@ -160,11 +155,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return components.OfType<T>().FirstOrDefault();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return components.FirstOrDefault(type.IsInstanceOfType);
 		}
 
 		// Calls the public method of that name on each component, with value where it takes one.

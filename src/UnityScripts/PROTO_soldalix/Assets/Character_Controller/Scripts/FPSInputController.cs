@@ -10,7 +10,7 @@ public class FPSInputController : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		motor = (CharacterMotor)GetComponent(typeof(CharacterMotor));
+		motor = GetComponent<CharacterMotor>();
 	}
 
 	public virtual void Update()
