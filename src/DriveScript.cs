@@ -57,7 +57,7 @@ public class DriveScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (FrontLeftWheel.steerAngle > 0f || !(FrontLeftWheel.steerAngle >= 0f))
+		if (FrontLeftWheel.steerAngle != 0f)
 		{
 			WheelFrictionCurve sidewaysFriction = FrontLeftWheel.sidewaysFriction;
 			sidewaysFriction.stiffness = 1f;
@@ -110,22 +110,22 @@ public class DriveScript : MonoBehaviour
 
 	public virtual void ShiftGears()
 	{
-		if (!(EngineRPM < MaxEngineRPM))
+		if (EngineRPM >= MaxEngineRPM)
 		{
 			for (int i = 0; i < GearRatio.Length; i++)
 			{
-				if (!(FrontLeftWheel.rpm * GearRatio[i] >= MaxEngineRPM))
+				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
 					CurrentGear = i;
 					break;
 				}
 			}
 		}
-		if (!(EngineRPM > MinEngineRPM))
+		if (EngineRPM <= MinEngineRPM)
 		{
 			for (int num = GearRatio.Length - 1; num >= 0; num--)
 			{
-				if (!(FrontLeftWheel.rpm * GearRatio[num] <= MinEngineRPM))
+				if (FrontLeftWheel.rpm * GearRatio[num] > MinEngineRPM)
 				{
 					CurrentGear = num;
 					break;

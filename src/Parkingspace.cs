@@ -14,7 +14,7 @@ public class Parkingspace : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider coll)
 	{
-		if (!(coll.tag == "ParkingTrigger"))
+		if (coll.tag != "ParkingTrigger")
 		{
 			return;
 		}

@@ -47,7 +47,7 @@ public class cameraRotation : MonoBehaviour
 	{
 		Vector3 vector = transform.TransformDirection(Vector3.up);
 		Vector3 vector2 = target.transform.TransformDirection(Vector3.up);
-		if (!(Vector3.Dot(vector, vector2) >= 0f))
+		if (Vector3.Dot(vector, vector2) < 0f)
 		{
 			xsign = -1;
 		}
@@ -74,7 +74,7 @@ public class cameraRotation : MonoBehaviour
 				}
 			}
 		}
-		if (!(y <= 60f))
+		if (y > 60f)
 		{
 			distance += 0.1f;
 		}

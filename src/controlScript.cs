@@ -194,7 +194,7 @@ public class controlScript : MonoBehaviour
 			{
 				PlayerPrefs.SetInt(Application.loadedLevelName + "_time", (int)time);
 			}
-			if (!(PlayerPrefs.GetInt(Application.loadedLevelName + "_time", 0) <= time))
+			if (PlayerPrefs.GetInt(Application.loadedLevelName + "_time", 0) > time)
 			{
 				PlayerPrefs.SetInt(Application.loadedLevelName + "_time", (int)time);
 			}

@@ -42,7 +42,7 @@ public class loadTrailer : MonoBehaviour
 			localPosition.y -= 2f * Time.deltaTime;
 			logsTemp.transform.localPosition = localPosition;
 		}
-		if (!(logsTemp.transform.localPosition.y > 0f) && completedTask)
+		if (logsTemp.transform.localPosition.y <= 0f && completedTask)
 		{
 			loadLogsReady = false;
 			trailerCam.gameObject.SetActive(false);
@@ -59,7 +59,7 @@ public class loadTrailer : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider coll)
 	{
-		if (!(coll.tag == "ParkingTrigger"))
+		if (coll.tag != "ParkingTrigger")
 		{
 			return;
 		}
