@@ -123,11 +123,11 @@ public class DriveScript : MonoBehaviour
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			for (int num = GearRatio.Length - 1; num >= 0; num--)
+			for (int i = GearRatio.Length - 1; i >= 0; i--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[i] > MinEngineRPM)
 				{
-					CurrentGear = num;
+					CurrentGear = i;
 					break;
 				}
 			}

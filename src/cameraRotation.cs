@@ -63,9 +63,9 @@ public class cameraRotation : MonoBehaviour
 			{
 				if (!guiHit() && Time.timeScale == 1f)
 				{
-					Vector2 vector3 = FixedTouchDelta(array[i]);
-					x += xsign * vector3.x * xSpeed * 0.02f;
-					y -= vector3.y * ySpeed * 0.02f;
+					Vector2 delta = FixedTouchDelta(array[i]);
+					x += xsign * delta.x * xSpeed * 0.02f;
+					y -= delta.y * ySpeed * 0.02f;
 					y = Mathf.Clamp(y, yMinLimit, yMaxLimit);
 					Quaternion quaternion = Quaternion.Euler(y, x, 0f);
 					Vector3 vector4 = quaternion * new Vector3(0f, 0f, -distance) + target.position;

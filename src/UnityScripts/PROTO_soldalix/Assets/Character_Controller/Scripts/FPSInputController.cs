@@ -15,16 +15,16 @@ public class FPSInputController : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 vector = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
-		if (vector != Vector3.zero)
+		Vector3 directionVector = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
+		if (directionVector != Vector3.zero)
 		{
-			float num = vector.magnitude;
-			vector /= num;
-			num = Mathf.Min(1f, num);
-			num *= num;
-			vector *= num;
+			float directionLength = directionVector.magnitude;
+			directionVector /= directionLength;
+			directionLength = Mathf.Min(1f, directionLength);
+			directionLength *= directionLength;
+			directionVector *= directionLength;
 		}
-		motor.inputMoveDirection = transform.rotation * vector;
+		motor.inputMoveDirection = transform.rotation * directionVector;
 		motor.inputJump = Input.GetButton("Jump");
 	}
 }
